@@ -112,8 +112,8 @@ namespace SABS2.Tests
             Eintrag(s, new DateTime(2026, 3, 2), Absenzenart.entschuldigt, 1);
             Eintrag(s, new DateTime(2026, 3, 3), Absenzenart.unentschuldigt, 1);
             Eintrag(s, new DateTime(2025, 3, 10), Absenzenart.entschuldigt, 1);
-            Eintrag(s, new DateTime(2026, 4, 1), Absenzenart.befreit, 1);
-            s.InterneAbwesenheiten.Add(new InternAbwesend { Tag = new DateTime(2026, 4, 1) });
+            Eintrag(s, new DateTime(2026, 4, 6), Absenzenart.befreit, 1);
+            s.InterneAbwesenheiten.Add(new InternAbwesend { Tag = new DateTime(2026, 4, 6) });
 
             Assert.Equal(new[] { 0, 0, 3, 0, 0, 0, 0, 0, 0, 0, 0, 0 }, s.Fehltage());
             Assert.Equal(3, s.FehltageMonat3);
