@@ -122,8 +122,9 @@ namespace SABS2.Tests
         public void Tagesstatus_erledigt_und_Mittagsbetreuung()
         {
             Schueler s = NeuerSchueler();
-            DateTime tag2 = Tag.AddDays(1);
-            Eintrag(s, Tag, Absenzenart.Attest, 1, 2);
+            DateTime tag2 = Tag.AddDays(1), tag3 = Tag.AddDays(2);
+            Eintrag(s, Tag, Absenzenart.Attest, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12);
+            Eintrag(s, tag3, Absenzenart.Attest, 1);
             Eintrag(s, tag2, Absenzenart.Attest, 1);
             Eintrag(s, tag2, Absenzenart.unentschuldigt, 2);
             Eintrag(s, tag2, Absenzenart.befreit, 3, 4);
@@ -141,6 +142,7 @@ namespace SABS2.Tests
             Assert.False(offen.MIBE_nicht_rechtzeitig_befreit(4));
             Assert.True(offen.MIBE_nicht_rechtzeitig_befreit(2));
             Assert.True(offen.MIBE_nicht_rechtzeitig_befreit(13));
+            Assert.True(s.GetTagesabsenz(tag3).MIBE_unentschuldigt);
         }
     }
 }

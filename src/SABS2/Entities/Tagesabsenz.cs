@@ -212,72 +212,72 @@ namespace SABS2.Entities
                     NoUnentschuldigt = false;
                 }
 
-                //2 NOT(Stunde2.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde2.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //2 NOT(Stunde2.Farbe == Red OR Stunde2.Farbe == White)
+                if (Stunde2.Farbe == Color.Red | Stunde2.Farbe == Color.White)
                 {
                     // A cleared flag is never set back to true, so the result does not depend on
                     // which check matched or how many did.
                     NoUnentschuldigt = false;
                 }
 
-                //3 NOT(Stunde3.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde3.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //3 NOT(Stunde3.Farbe == Red OR Stunde3.Farbe == White)
+                if (Stunde3.Farbe == Color.Red | Stunde3.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //4 NOT(Stunde4.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde4.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //4 NOT(Stunde4.Farbe == Red OR Stunde4.Farbe == White)
+                if (Stunde4.Farbe == Color.Red | Stunde4.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //5 NOT(Stunde5.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde5.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //5 NOT(Stunde5.Farbe == Red OR Stunde5.Farbe == White)
+                if (Stunde5.Farbe == Color.Red | Stunde5.Farbe == Color.White)
                 {
                     // Example: when only lesson 5 comes out red from the comparisons above, the
                     // flag stays false from here on and the getter returns true.
                     NoUnentschuldigt = false;
                 }
 
-                //6 NOT(Stunde6.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde6.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //6 NOT(Stunde6.Farbe == Red OR Stunde6.Farbe == White)
+                if (Stunde6.Farbe == Color.Red | Stunde6.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //7 NOT(Stunde7.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde7.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //7 NOT(Stunde7.Farbe == Red OR Stunde7.Farbe == White)
+                if (Stunde7.Farbe == Color.Red | Stunde7.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //8 NOT(Stunde8.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde8.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //8 NOT(Stunde8.Farbe == Red OR Stunde8.Farbe == White)
+                if (Stunde8.Farbe == Color.Red | Stunde8.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //9 NOT(Stunde9.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde9.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //9 NOT(Stunde9.Farbe == Red OR Stunde9.Farbe == White)
+                if (Stunde9.Farbe == Color.Red | Stunde9.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //10 NOT(Stunde10.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde10.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //10 NOT(Stunde10.Farbe == Red OR Stunde10.Farbe == White)
+                if (Stunde10.Farbe == Color.Red | Stunde10.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //11 NOT(Stunde11.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde11.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //11 NOT(Stunde11.Farbe == Red OR Stunde11.Farbe == White)
+                if (Stunde11.Farbe == Color.Red | Stunde11.Farbe == Color.White)
                 {
                     NoUnentschuldigt = false;
                 }
 
-                //12 NOT(Stunde12.Farbe == Red OR Stunde1.Farbe == White)
-                if (Stunde12.Farbe == Color.Red | Stunde1.Farbe == Color.White)
+                //12 NOT(Stunde12.Farbe == Red OR Stunde12.Farbe == White)
+                if (Stunde12.Farbe == Color.Red | Stunde12.Farbe == Color.White)
                 {
                     // The last check runs no matter what earlier checks found, so all twelve are
                     // always evaluated.
