@@ -147,7 +147,7 @@ namespace SABS2.Entities
                 // orange means a remark is present, and black means none.
                 if (Austrittsdatum != null)
                 {
-                    if (Austrittsdatum.Value.Date < DateTime.Now.Date && Austrittsdatum.Value.Date != new System.DateTime(1, 1, 1))
+                    if (Austrittsdatum.Value.Date < DateTime.Now.Date && Austrittsdatum.Value.Date != DateTime.MinValue)
                     {
                         return Color.Blue;
                     }
@@ -651,7 +651,7 @@ namespace SABS2.Entities
                 // The "(A:...)" suffix appears only for a leaving date in the past. If
                 // Austrittsdatum is set but not past, the result keeps a trailing space after
                 // Vorname.
-                if (Austrittsdatum.Value.Date < DateTime.Now.Date && Austrittsdatum.Value.Date != new System.DateTime(1, 1, 1))
+                if (Austrittsdatum.Value.Date < DateTime.Now.Date && Austrittsdatum.Value.Date != DateTime.MinValue)
                 {
                     Abgang = $"(A:{Austrittsdatum.Value.Date.ToShortDateString()})";
                 }

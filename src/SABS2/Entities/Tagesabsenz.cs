@@ -104,14 +104,14 @@ namespace SABS2.Entities
                     }
                     else
                     {
-                        // DateTime(1,1,1) equals DateTime.MinValue; krank_bis compares against it
+                        // krank_bis compares against DateTime.MinValue too,
                         // and Attestpflicht_Tag passes it on to Schueler.hat_Attestpflicht.
-                        return new DateTime(1,1,1);
+                        return DateTime.MinValue;
                     }
                 }
                 else
                 {
-                    return new DateTime(1,1,1);
+                    return DateTime.MinValue;
                 }
             }
         }
@@ -386,7 +386,7 @@ namespace SABS2.Entities
         }
 
         /// <summary>
-        /// Certificate duty for this record's day. It passes Datum, which is DateTime(1,1,1) when
+        /// Certificate duty for this record's day. It passes Datum, which is DateTime.MinValue when
         /// there are no entries, to Schueler.hat_Attestpflicht and shows a fixed label when that
         /// returns true.
         /// </summary>
@@ -427,14 +427,14 @@ namespace SABS2.Entities
 
         /// <summary>
         /// Latest sick-until date among the entries, shown only when it falls on a different
-        /// calendar day than Datum. Entries whose datum_bis equals DateTime(1,1,1) are left out
+        /// calendar day than Datum. Entries whose datum_bis equals DateTime.MinValue are left out
         /// before the maximum is taken.
         /// </summary>
         public string krank_bis
         {
             get
             {
-                List<Absenz> list = Absenzen.Where(a => a.datum_bis != null && a.datum_bis != new DateTime(1,1,1)).ToList();
+                List<Absenz> list = Absenzen.Where(a => a.datum_bis != null && a.datum_bis != DateTime.MinValue).ToList();
 
                 if(list.Count > 0)
                 {
