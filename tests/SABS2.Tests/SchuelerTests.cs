@@ -66,7 +66,7 @@ namespace SABS2.Tests
         public void Austritt_heute_oder_im_Jahr_eins_gilt_nicht_als_ausgetreten()
         {
             Schueler s = NeuerSchueler();
-            foreach (DateTime austritt in new[] { DateTime.Now, new DateTime(1, 1, 1) })
+            foreach (DateTime austritt in new[] { DateTime.Now, DateTime.MinValue })
             {
                 s.Austrittsdatum = austritt;
                 Assert.Equal(Color.Black, s.Textfarbe);

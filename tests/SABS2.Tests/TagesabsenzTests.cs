@@ -112,7 +112,7 @@ namespace SABS2.Tests
 
             Tagesabsenz t = s.GetTagesabsenz(Tag);
 
-            Assert.Equal(new DateTime(1, 1, 1), t.Datum);
+            Assert.Equal(DateTime.MinValue, t.Datum);
             Assert.Equal("X", t.OK);
             Assert.Equal(Environment.NewLine + "Intern Abwesend", t.Infos);
             Assert.Throws<InvalidOperationException>(() => t.LetzterBearbeiter);
