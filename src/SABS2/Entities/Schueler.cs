@@ -61,11 +61,9 @@ namespace SABS2.Entities
 
         public bool Mibe_Gebucht(DateTime Datum)
         {
-            bool result = false;
             // Both bounds are inclusive and are compared with Datum.Date, so the time of day in
             // Datum is ignored.
-            result = MIBE_Buchungen_des_Schuelers.Any(b => b.ab <= Datum.Date && b.bis >= Datum.Date);
-            return result;
+            return MIBE_Buchungen_des_Schuelers.Any(b => b.ab <= Datum.Date && b.bis >= Datum.Date);
         }
 
         public Buchungsart Mibe_Buchungsart(DateTime Datum)
@@ -110,11 +108,9 @@ namespace SABS2.Entities
 
         public string Mibe_Gruppe(DateTime Datum)
         {
-            string result = "";
             // Uses the same lookup as Mibe_Buchungsart and has the same precondition: a booking
             // must cover the date, or First throws.
-            result = MIBE_Buchungen_des_Schuelers.First(b => b.ab <= Datum.Date && b.bis >= Datum.Date).Gruppe.ToString();
-            return result;
+            return MIBE_Buchungen_des_Schuelers.First(b => b.ab <= Datum.Date && b.bis >= Datum.Date).Gruppe.ToString();
         }
 
         public bool MIBE_Buchungen_Ohne_Ueberschneidung()
@@ -245,34 +241,22 @@ namespace SABS2.Entities
 
         public bool hat_Attestpflicht()
         {
-            bool result = false;
-
             // True as soon as any entry exists, whatever its validity period. hat_attestpflicht2
             // gives the same result as a property, for use where only properties can be bound.
-            result = this.Attestpflicht.Any();
-
-            return result;
+            return this.Attestpflicht.Any();
         }
 
         public bool hat_attestpflicht2 { get {
-            bool result = false;
-
-            result = this.Attestpflicht.Any();
-
-            return result;
+            return this.Attestpflicht.Any();
         } }
 
         public bool hat_Attestpflicht(DateTime anDatum)
         {
-            bool result = false;
-
             // An entry applies when it has started by that day and either ends on or after it or
             // has no ValidUntil at all. && binds tighter than ||, so the two clauses are
             // alternatives. The second clause is needed because comparing a null ValidUntil with
             // >= yields false.
-            result = this.Attestpflicht.Any(a => a.ValidFrom <= anDatum.Date && a.ValidUntil >= anDatum.Date || (a.ValidFrom <= anDatum.Date && a.ValidUntil == null));
-
-            return result;
+            return this.Attestpflicht.Any(a => a.ValidFrom <= anDatum.Date && a.ValidUntil >= anDatum.Date || (a.ValidFrom <= anDatum.Date && a.ValidUntil == null));
         }
 
         public DataTable Wochentagsstatistik
@@ -323,9 +307,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Monday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Monday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -333,9 +315,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Tuesday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Tuesday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -343,9 +323,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Wednesday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Wednesday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -353,9 +331,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Thursday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Thursday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -363,9 +339,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Friday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Friday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -373,9 +347,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Saturday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Saturday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -383,9 +355,7 @@ namespace SABS2.Entities
         {
             get
             {
-                int result = GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Sunday && t.InternAbwesend == false).Count();
-
-                return result;
+                return GetListTagesabsenzen().Where(t => t.Datum.DayOfWeek == DayOfWeek.Sunday && t.InternAbwesend == false).Count();
             }
         }
 
@@ -504,8 +474,7 @@ namespace SABS2.Entities
                     summe = Verspaetungen_des_Schuelers.Sum(t => t.Minuten).ToString();
                 }
 
-                string result = $"Verspätungen: {Anz} (Summe: {summe} Minuten)";
-                return result;
+                return $"Verspätungen: {Anz} (Summe: {summe} Minuten)";
             }
 
         }
@@ -540,8 +509,7 @@ namespace SABS2.Entities
                 // as Fehltagesumme.
                 if (Fehltage() != null)
                 {
-                    List<int> fehltage = Fehltage();
-                    Anzahl_fehltage = fehltage.Sum().ToString();
+                    Anzahl_fehltage = Fehltage().Sum().ToString();
                 }
 
                 if (Verspaetungen_des_Schuelers != null)
@@ -555,9 +523,7 @@ namespace SABS2.Entities
                     Anzahl_San = Sanzimmeraufenthalte_des_Schuelers.Count.ToString();
                 }
 
-                string result = $"Absenzen: {Anzahl_fehltage}, Verspätungen: {Anzahl_Verspaetungen} (Summe: {summe} Minuten), Sanzimmer: {Anzahl_San}";
-
-                return result;
+                return $"Absenzen: {Anzahl_fehltage}, Verspätungen: {Anzahl_Verspaetungen} (Summe: {summe} Minuten), Sanzimmer: {Anzahl_San}";
             }
         }
 
@@ -626,8 +592,7 @@ namespace SABS2.Entities
         /// </summary>
         public List<Absenz> GetAbsenzenEinesTages(DateTime Datum)
         {
-            var result = Absenzen_des_Schuelers.Where(a => a.datum_krank == Datum.Date).ToList();
-            return result;
+            return Absenzen_des_Schuelers.Where(a => a.datum_krank == Datum.Date).ToList();
         }
 
         public virtual ICollection<Adresse> Adressen { get; set; }
@@ -669,8 +634,7 @@ namespace SABS2.Entities
             get
             {
                 // Counts distinct absence dates that are not marked as internal absence.
-                int result = GetListTagesabsenzen().Where(t => t.InternAbwesend == false).Count();
-                return result;
+                return GetListTagesabsenzen().Where(t => t.InternAbwesend == false).Count();
             }
 
         }
@@ -682,14 +646,12 @@ namespace SABS2.Entities
         public List<int> Fehltage()
         {
             List<int> Ergebnis = new List<int>();
-            int result;
 
             for (int i = 1; i < 13; i++)
             {
                 // Rebuilds the day list once per month, so one call groups all absences twelve
                 // times.
-                result = GetListTagesabsenzen().Where(t => t.Datum.Month == i && t.InternAbwesend == false).Count();
-                Ergebnis.Add(result);
+                Ergebnis.Add(GetListTagesabsenzen().Where(t => t.Datum.Month == i && t.InternAbwesend == false).Count());
             }
 
             return Ergebnis;

@@ -1752,8 +1752,7 @@ namespace SABS2.Entities
             {
                 // First throws InvalidOperationException on an empty sequence, so this needs at
                 // least one entry.
-                Absenz a = Absenzen.OrderByDescending(x => x.DatumInfo).First();
-                return a.Bearbeitet_durch_id;
+                return Absenzen.OrderByDescending(x => x.DatumInfo).First().Bearbeitet_durch_id;
             }
         }
 
