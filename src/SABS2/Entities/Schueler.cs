@@ -133,7 +133,7 @@ namespace SABS2.Entities
             return result;
         }
 
-        public System.Drawing.Color Textfarbe
+        public Color Textfarbe
         {
             get
             {
@@ -531,7 +531,7 @@ namespace SABS2.Entities
         /// Produces the class name followed by the teacher's surname and first initial in brackets.
         /// Klasse and Klassenleiter must be set, and Substring(0, 1) throws on an empty Vorname.
         /// </summary>
-        public string Klasse_Anzeige { get { return string.Format("{0} ({1} {2}.)", Klasse.Klassenbezeichnung, Klasse.Klassenleiter.Nachname, Klasse.Klassenleiter.Vorname.ToString().Substring(0, 1)); } }
+        public string Klasse_Anzeige { get { return string.Format("{0} ({1} {2}.)", Klasse.Klassenbezeichnung, Klasse.Klassenleiter.Nachname, Klasse.Klassenleiter.Vorname.Substring(0, 1)); } }
 
         public DateTime? Austrittsdatum { get; set; }
 

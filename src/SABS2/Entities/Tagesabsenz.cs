@@ -48,7 +48,7 @@ namespace SABS2.Entities
 
                 // OrderBy returns a new sequence and leaves Absenzen in its own order, which
                 // matters because Datum and the lesson getters rely on the list order as stored.
-                foreach (Absenz a in Absenzen.OrderBy(p => p.DatumInfo).ToList<Absenz>())
+                foreach (Absenz a in Absenzen.OrderBy(p => p.DatumInfo).ToList())
                 {
                     // Example: entries at 08:00 and 10:15 give two lines joined by
                     // Environment.NewLine, with no trailing break after the second line.
