@@ -122,10 +122,10 @@ namespace SABS2.Entities
             // touching ranges count as overlap: one ending on day 10 and the next starting on day
             // 10 gives false. With no bookings or with one booking the loop does not run and the
             // result is true.
-            List<MIBE_Buchung> cList = MIBE_Buchungen_des_Schuelers.OrderBy(o => o.ab).ToList();
+            List<MIBE_Buchung> sortierteBuchungen = MIBE_Buchungen_des_Schuelers.OrderBy(o => o.ab).ToList();
             for (int i = 0; i < anzahl - 1; i++)
             {
-                if (cList[i].bis >= cList[i + 1].ab)
+                if (sortierteBuchungen[i].bis >= sortierteBuchungen[i + 1].ab)
                 {
                     result = false;
                 }
@@ -572,15 +572,15 @@ namespace SABS2.Entities
             // entry per day. Example: three absences, two on the same day, produce two entries,
             // and the first of them holds two Absenz objects. A day is marked InternAbwesend when
             // InterneAbwesenheiten contains the same Tag.
-            var aList = Absenzen_des_Schuelers.GroupBy(a => a.datum_krank).Select(grp => grp.First()).OrderBy(p => p.datum_krank).ToList();
+            var ersteAbsenzJeTag = Absenzen_des_Schuelers.GroupBy(a => a.datum_krank).Select(grp => grp.First()).OrderBy(p => p.datum_krank).ToList();
 
-            foreach (var item in aList)
+            foreach (var item in ersteAbsenzJeTag)
             {
-                Tagesabsenz da = new Tagesabsenz();
-                da.Schueler = this;
-                da.Absenzen = Absenzen_des_Schuelers.Where(a => a.datum_krank == item.datum_krank).ToList();
-                da.InternAbwesend = da.Schueler.InterneAbwesenheiten.Any(w => w.Tag == item.datum_krank);
-                result.Add(da);
+                Tagesabsenz tagesabsenz = new Tagesabsenz();
+                tagesabsenz.Schueler = this;
+                tagesabsenz.Absenzen = Absenzen_des_Schuelers.Where(a => a.datum_krank == item.datum_krank).ToList();
+                tagesabsenz.InternAbwesend = tagesabsenz.Schueler.InterneAbwesenheiten.Any(w => w.Tag == item.datum_krank);
+                result.Add(tagesabsenz);
             }
 
             return result;
